@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class GarbageRemover : MonoBehaviour{
+	/// <summary>
+	/// Every entering collider is assumed to have an attached Rigidbody2D. The player ends the run,
+	/// and anything else is removed.
+	/// </summary>
+	private void OnTriggerEnter2D(Collider2D collision)
+	{
+		if (collision.attachedRigidbody.gameObject.GetComponent<MainCharacter>() != null){
+			collision.attachedRigidbody.gameObject.GetComponent<MainCharacter>().DelayedDeath();
+		} else	if (collision.attachedRigidbody.gameObject.GetComponent<SelfDestruct>() != null){
+			collision.attachedRigidbody.gameObject.GetComponent<SelfDestruct>().DestroyObject();
+		}else{
+			Destroy(collision.attachedRigidbody.gameObject);
+		}
+
+
+	}
+}
