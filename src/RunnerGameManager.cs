@@ -103,7 +103,7 @@ public class RunnerGameManager : MonoBehaviour
             coins = coins * 2;
         }
         //Shows the results in the Game Over menu
-        StatusDisplayManager.instance.ShowGameOver(kills, RunnerDataKeeper.instance.SetHigh("Distance", distanceRan), distanceRan, coins);
+        StatusDisplayManager.instance.ShowGameOver(kills, RunnerDataKeeper.instance.SetHigh("Distance", distanceRan * 100), distanceRan, coins);
 
         //Depreciated data tracking as the high records are checked in the menu itself.
         RunnerDataKeeper.instance.SetHigh("Distance", distanceRan * 100);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Status effects StatusChecker knows. Stun blocks movement and other abilities.
+/// </summary>
+public enum StatusEffect
+{
+    Stun
+}
