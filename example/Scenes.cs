@@ -272,7 +272,9 @@ public static class Scenes
             m.hurtSounds.Add(new AudioClip { name = "ouch" });
             m.footstepsSound = new AudioClip { name = "steps" };
         });
-        Attack<Eat>("mainAttack", hero.transform, 0.6f, 0.4f).Also(a => { a.damage = 1; a.gainAmp = 1; a.hitForce = new Vector2(1, 1); });
+        Eat eat = Attack<Eat>("mainAttack", hero.transform, 0.6f, 0.4f).Also(a => { a.damage = 1; a.gainAmp = 1; a.hitForce = new Vector2(1, 1); });
+        // A warm-up: the bite is one stronger for the first 20 seconds of a run.
+        Add<MeleeAttackBuff>(eat.gameObject, b => { b.duration = 20; b.bonusDamage = 1; });
         Attack<ExplosiveMeleeAttack>("subAttack", hero.transform, 0, 1.5f).Also(a =>
         {
             a.cooldown = 2;

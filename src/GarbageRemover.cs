@@ -8,6 +8,12 @@ public class GarbageRemover : MonoBehaviour{
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
 		if (collision.attachedRigidbody.gameObject.GetComponent<MainCharacter>() != null){
+			// A dying hero ends the run through its own DelayedDeath; a fall marks it dead so the
+			// run ends once.
+			if (collision.attachedRigidbody.gameObject.GetComponent<MainCharacter>().isDead){
+				return;
+			}
+			collision.attachedRigidbody.gameObject.GetComponent<MainCharacter>().isDead = true;
 			collision.attachedRigidbody.gameObject.GetComponent<MainCharacter>().DelayedDeath();
 		} else	if (collision.attachedRigidbody.gameObject.GetComponent<SelfDestruct>() != null){
 			collision.attachedRigidbody.gameObject.GetComponent<SelfDestruct>().DestroyObject();

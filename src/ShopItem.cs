@@ -59,6 +59,9 @@ public class ShopItem : MonoBehaviour {
 		SetText(levelText, "Level " + level);
 		SetText(priceText, maxed ? "Max" : price.ToString());
 		SetText(statusText, maxed ? "Maxed" : "Upgrade");
+		// A maxed upgrade counts as fully owned, so its details offer no purchase either.
+		isPurchased = maxed;
+		isEquipped = maxed;
 		if (button != null)
 		{
 			button.interactable = !maxed;

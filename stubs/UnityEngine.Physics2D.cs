@@ -1,5 +1,5 @@
-// Stand-in for Unity's 2D physics: bodies under gravity and forces that rest on the solid colliders
-// under them, circle and box colliders, layer masks, overlap queries and trigger messages. No other
+// Stand-in for Unity's 2D physics: bodies under gravity and forces that rest, with friction, on the
+// solid colliders under them, circle and box colliders, layer masks, overlap queries and trigger messages. No other
 // collision response.
 using System.Collections.Generic;
 using System.Linq;
@@ -74,6 +74,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
+        public static float friction = 0.4f;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         static List<Collider2D> Colliders()
@@ -113,7 +114,7 @@ namespace UnityEngine
         {
             List<Collider2D> colliders = Colliders();
             List<Collider2D> ground = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
-            foreach (Rigidbody2D body in Engine.Live().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null && !b.isKinematic).ToList())
+            foreach (Rigidbody2D body in Engine.Live().Where(g => g.activeInHierarchy && !g.pendingDestroy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null && !b.isKinematic).ToList())
             {
                 body.velocity += (gravity * body.gravityScale + body.force / body.mass) * dt;
                 body.force = Vector2.zero;
@@ -127,8 +128,10 @@ namespace UnityEngine
                         bool under = Mathf.Abs(c.Center.x - g.Center.x) < c.HalfSize.x + g.HalfSize.x;
                         if (under && body.velocity.y <= 0 && c.Bottom < g.Top && before[c] >= g.Top - 0.05f)
                         {
+                            // Resting on ground: friction slows the body by friction × gravity.
+                            float slowed = Mathf.Max(0, Mathf.Abs(body.velocity.x) - friction * Mathf.Abs(gravity.y * body.gravityScale) * dt);
                             body.transform.position += new Vector3(0, g.Top - c.Bottom, 0);
-                            body.velocity = new Vector2(body.velocity.x, 0);
+                            body.velocity = new Vector2(body.velocity.x < 0 ? -slowed : slowed, 0);
                         }
                     }
                 }
