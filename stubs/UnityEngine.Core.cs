@@ -74,7 +74,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true, keep, asset, pendingDestroy;
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
@@ -119,7 +118,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
@@ -150,9 +148,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
@@ -186,7 +182,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { invokes.Add((methodName, Time.time + time)); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public void CancelInvoke() { invokes.Clear(); }
         public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
 
         // As in Unity, the routine runs at once up to its first yield.
@@ -199,8 +194,6 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(IEnumerator routine) { coroutines.RemoveAll(c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { coroutines.Remove(routine); }
-        public void StopAllCoroutines() { coroutines.Clear(); }
     }
 
     public class Transform : Component
@@ -215,7 +208,6 @@ namespace UnityEngine
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
@@ -247,7 +239,6 @@ namespace UnityEngine
             set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
         }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -257,7 +248,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : q.x / s.x, s.y == 0 ? 0 : q.y / s.y, s.z == 0 ? 0 : q.z / s.z);
         }
         public void Rotate(float x, float y, float z) { localRotation = Quaternion.Euler(localRotation.eulerAngles + new Vector3(x, y, z)); }
-        public void Translate(Vector3 by) { position += by; }
     }
 
     public class RectTransform : Transform
@@ -366,7 +356,6 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             inFrame = true;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.frameCount++;
@@ -381,7 +370,6 @@ namespace UnityEngine
             }
             if (Time.deltaTime > 0)
             {
-                Time.fixedDeltaTime = Time.deltaTime;
                 foreach (MonoBehaviour b in Running().Where(b => b.started)) Send(b, "FixedUpdate");
                 Physics2D.Simulate(Time.deltaTime);
             }
@@ -499,7 +487,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name, source.transform is RectTransform);
             copy.layer = source.layer;
-            copy.tag = source.tag;
             copy.activeSelfFlag = source.activeSelfFlag;
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, fixedDeltaTime = 0.02f, time;
+        public static float deltaTime, time;
         public static float timeScale = 1;
         public static int frameCount;
     }
@@ -69,7 +69,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
