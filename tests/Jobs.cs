@@ -219,7 +219,7 @@ public class Jobs
         Frames(8);
         Assert.True(slime.isDead);
         Assert.Equal(2.75f, h.energy); // the eat's 2 (1 + warm-up) and rage on the 1 hp it took
-        while (slime) Frames(1);
+        for (int i = 0; i < 120 && slime; i++) Frames(1);
         Assert.Equal((1, 1f), (Game.kills, Game.destruction));
         Assert.Single(Object.FindObjectsOfType<ShockWave>());
         Assert.Equal(2, Object.FindObjectsOfType<Pickup>().Count(p => p.coins > 0 && !p.transform.parent));

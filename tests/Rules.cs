@@ -127,7 +127,7 @@ public class Rules
         Assert.Single(bat.anim.triggers, "death");
         Assert.Equal((2, 1, 1), (Count("Coin"), Count("Heart"), Game.kills)); // the egg went with the bat
 
-        while (h.transform.position.y > 0.4f) Frames(1); // now over a pit
+        for (int i = 0; i < 1200 && h.transform.position.y > 0.4f; i++) Frames(1); // now over a pit
         Tap("pause", "quit");
         h.Die();
         Assert.Single(h.anim.triggers, "death");
@@ -279,6 +279,29 @@ public class Rules
         Assert.Empty(fill.transform.GetComponentsInChildren<RectTransform>());
         fill.fillItem = null;
         Assert.Contains("fill cannot display", Log(() => fill.Display(1)));
+    }
+
+    [Fact]
+    public void CooldownCover_CountsDownUnlessTrigger()
+    {
+        Fresh();
+        CooldownCover timed = null, trigger = null;
+        Engine.Build(() =>
+        {
+            timed = Make<CooldownCover>("timed");
+            trigger = Make<CooldownCover>("trigger");
+            (timed.cdCover, trigger.cdCover, trigger.isTrigger) = (Make<Image>("a"), Make<Image>("b"), true);
+        });
+        foreach (CooldownCover c in new[] { timed, trigger })
+        {
+            c.SetCd(1);
+            c.StartCooldown();
+        }
+        Frames(30);
+        Assert.Equal(0.5f, timed.cdCover.fillAmount, 1);
+        Assert.Equal((1f, 1f), (trigger.now, trigger.cdCover.fillAmount));
+        Frames(31);
+        Assert.Equal((0f, 0f), (timed.now, timed.cdCover.fillAmount));
     }
 
     [Fact]
