@@ -314,10 +314,10 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the most derived declaration of a message, private ones included, as Unity does.</summary>
-        public static bool Send(MonoBehaviour b, string message, params object[] args)
+        internal static void Send(MonoBehaviour b, string message, params object[] args)
         {
             MethodInfo m = FindMessage(b.GetType(), message);
-            if (m == null) return false;
+            if (m == null) return;
             try
             {
                 m.Invoke(b, m.GetParameters().Length == 0 ? null : args);
@@ -328,7 +328,6 @@ namespace UnityEngine
                 Debug.LogError(e.InnerException.GetType().Name + " in " + b.GetType().Name + "." + message + ": " + e.InnerException.Message);
                 if (ThrowScriptErrors) throw e.InnerException;
             }
-            return true;
         }
 
         /// <summary>Tests set this so that a script error fails them instead of being only logged.</summary>
