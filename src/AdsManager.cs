@@ -62,8 +62,10 @@ public class AdsManager : MonoBehaviour
 
     public void ShowVideo()
     {
-        // Rewarded video skips the purchase check, so it stays available after ad removal.
+        // Rewarded video skips the purchase check, so it stays available after ad removal. A video
+        // plays once, so the next one is requested straight away.
         rewardBasedVideo.Show();
+        RequestRewardBasedVideo();
     }
 
     public void ShowBanner()
@@ -84,6 +86,7 @@ public class AdsManager : MonoBehaviour
         if (RunnerDataKeeper.instance.purchased == false)
         {
             interstitial.Show();
+            RequestInterstitial();
         }
     }
 

@@ -38,7 +38,7 @@ public class Enemy : Character{
 		onGround = Physics2D.OverlapCircle(groundPos.position, .2f, LayerMask.GetMask("Environment", "Enemy","Objects"));
         float scale = Mathf.Abs(transform.localScale.x);
 
-        if (body.velocity.x > 0 && scale < 0) {
+        if (body.velocity.x > 0 && transform.localScale.x < 0) {
 			transform.localScale = new Vector3(scale, transform.localScale.y, transform.localScale.z);
 		}
 		// Moving left mirrors the sprite by negating localScale.x.
@@ -78,13 +78,13 @@ public class Enemy : Character{
 
 
 	/// <summary>
-	/// Picks a Player-affinity collider within detectionRadius. Target is never cleared here, so it
-	/// stays set once found.
+	/// Picks the nearest Player-affinity collider within detectionRadius. Target is never cleared
+	/// here, so it stays set once found.
 	/// </summary>
 	public void CheckArea() {
 		Collider2D[] colls = Physics2D.OverlapCircleAll(this.transform.position, detectionRadius);
+		float currDist = Mathf.Infinity;
 		foreach (Collider2D c in colls) {
-			float currDist = Mathf.Infinity;
 			if (c.GetComponentInParent<Entity>() != null) {
 				if (c.GetComponentInParent<Entity>().affinity == Affinity.Player && Vector2.Distance(c.transform.position, this.transform.position) < currDist) {
 					target = c.gameObject;

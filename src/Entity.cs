@@ -70,10 +70,10 @@ public class Entity : MonoBehaviour{
 			soundPlayer.PlayOneShot(hurtSounds[Random.Range(0, hurtSounds.Count)]);
 		}
 		if (flashOnDamage) {
-			StopCoroutine(DamageFlash());
+			StopCoroutine("DamageFlash");
 		}
 		if (flashOnDamage) {
-			StartCoroutine(DamageFlash());
+			StartCoroutine("DamageFlash");
 		}
 		// hp can go negative. Die runs as soon as hp reaches zero or below.
 		hp -= damage;

@@ -73,12 +73,12 @@ public class ForceTransform : MonoBehaviour{
 		if (forceAngle){
 
 			// eulerAngles.z is reported in the range 0 to 360. Rotation runs at angleGain degrees
-			// per second.
-			if ((transform.rotation.eulerAngles.z - 10) <= forcedAngle || (transform.rotation.eulerAngles.z + 10) >= forcedAngle){
+			// per second, back to within 10 degrees of forcedAngle.
+			if ((transform.rotation.eulerAngles.z + 10) <= forcedAngle || (transform.rotation.eulerAngles.z - 10) >= forcedAngle){
 
-				if ((transform.rotation.eulerAngles.z - 10) <= forcedAngle) {
+				if ((transform.rotation.eulerAngles.z + 10) <= forcedAngle) {
 					transform.Rotate(0.0f, 0.0f, angleGain * Time.deltaTime);
-				} else if ((transform.rotation.eulerAngles.z + 10) >= forcedAngle) {
+				} else if ((transform.rotation.eulerAngles.z - 10) >= forcedAngle) {
 					transform.Rotate(0.0f, 0.0f, -angleGain * Time.deltaTime);
 				}  
 			}

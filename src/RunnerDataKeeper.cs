@@ -90,12 +90,10 @@ public class RunnerDataKeeper : MonoBehaviour
     public bool SetHigh(string highName, float newHigh)
     {
         // Find returns null when no entry has this name, and the comparison then throws. Fractions
-        // are dropped on store, so 12.9 beats a record of 12 but is saved as 12.
+        // are dropped before comparing, as on store, so 12.9 does not beat a record of 12.
         IntDataInfo data = highs.Find(f => f.name == highName);
-        if (newHigh > data.data)
+        if ((int)newHigh > data.data)
         {
-            // The cast truncates toward zero, so a new high of 12.9 over a stored 12 still returns
-            // true while storing 12.
             data.data = (int)newHigh;
             SaveData();
             return true;
@@ -344,9 +342,11 @@ public class RunnerDataKeeper : MonoBehaviour
     public void WipeData()
     {
         // DeleteAll also removes keys not owned by this class. LoadData then falls back to the
-        // current in-memory values, so the lists keep their pre-wipe numbers until the next
-        // launch.
+        // current in-memory values, so the numbers are zeroed first; suits keep what is in memory.
         PlayerPrefs.DeleteAll();
+        highs.ForEach(f => f.data = 0);
+        currencies.ForEach(f => f.data = 0);
+        levelUpgrades.ForEach(f => f.data = 0);
         LoadData();
     }
 

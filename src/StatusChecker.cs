@@ -51,7 +51,7 @@ public class StatusChecker : MonoBehaviour{
 
 	public void RemoveStatus(StatusInfo stat) {
 
-		if (stat.effect == StatusEffect.Stun){
+		if (stat.effect == StatusEffect.Stun && !effects.Exists(t => t.effect == StatusEffect.Stun && !t.isExpired)){
 
 			GetComponentInParent<Animator>().speed = 1;
 			GetComponentInParent<EffectActivator>().DeactivateEffect("stun"); 
@@ -68,7 +68,7 @@ public class StatusChecker : MonoBehaviour{
 		effects.Add(new StatusInfo(stat));
 
 		// Stun zeroes velocity and freezes the animator. RemoveStatus restores animator speed to
-		// 1.
+		// 1 once no stun is left.
 		if (stat.effect == StatusEffect.Stun) {
 			GetComponentInParent<Rigidbody2D>().velocity = Vector2.zero;
 			GetComponentInParent<Animator>().speed = 0;

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in: a plain ad service that prints what it loads, shows and
-// hides, and keeps that state; a rewarded video that is shown raises OnAdRewarded. No ad server is reached.
+// hides, and keeps that state; a loaded interstitial or video shows once, and a rewarded video that is
+// shown raises OnAdRewarded. No ad server is reached.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -38,10 +39,18 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly string unitId;
+        bool loaded;
         public int timesShown { get; private set; }
         public InterstitialAd(string adUnitId) { unitId = adUnitId; }
-        public void LoadAd(AdRequest request) { Console.WriteLine("[ads] interstitial loaded " + unitId); }
-        public void Show() { timesShown++; Console.WriteLine("[ads] interstitial shown"); }
+        public void LoadAd(AdRequest request) { loaded = true; Console.WriteLine("[ads] interstitial loaded " + unitId); }
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            timesShown++;
+            Console.WriteLine("[ads] interstitial shown");
+        }
     }
 
     public class RewardBasedVideoAd
@@ -59,6 +68,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             if (!loaded) return;
+            loaded = false;
             Console.WriteLine("[ads] rewarded video shown");
             OnAdRewarded?.Invoke(this, new Reward());
         }

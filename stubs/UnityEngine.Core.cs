@@ -169,7 +169,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal IEnumerator routine;
+        internal string name;
         internal float wait;
         internal int frame;
     }
@@ -187,13 +187,20 @@ namespace UnityEngine
         // As in Unity, the routine runs at once up to its first yield.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Coroutine c = new Coroutine { routine = routine };
+            Coroutine c = new Coroutine();
             c.stack.Push(routine);
             coroutines.Add(c);
             Engine.Advance(c);
             return c;
         }
-        public void StopCoroutine(IEnumerator routine) { coroutines.RemoveAll(c => c.routine == routine); }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine c = StartCoroutine((IEnumerator)GetType().GetMethod(methodName).Invoke(this, null));
+            c.name = methodName;
+            return c;
+        }
+        public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => c.name == methodName); }
     }
 
     public class Transform : Component

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using GoogleMobileAds.Api;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -243,6 +244,9 @@ public class Jobs
         Frames(2);
         Assert.Equal(-2, s.body.velocity.x);
         Assert.True(s.transform.localScale.x < 0);
+        s.body.velocity = new Vector2(3, 0); // knocked back to the right
+        Frames(1);
+        Assert.True(s.transform.localScale.x > 0);
         Ability bite = s.GetAbility("bite");
         for (int i = 0; i < 30 && !bite.IsInvoking("DelayedActivation"); i++) Frames(1);
         Assert.False(bite.canUse);
@@ -288,6 +292,9 @@ public class Jobs
         Assert.Equal(new[] { true, true, false, false, false }, Hud.hp.GetComponentsInChildren<Image>(true).Select(Shown));
         Assert.Equal(0.5f, Hud.energy.fillItem.fillAmount);
         Assert.Equal(0, h.transform.position.z);
+        h.GetComponent<ForceTransform>().angleGain = 60;
+        Frames(30);
+        Assert.Equal(0, h.transform.rotation.eulerAngles.z);
         Tap("sub");
         Text m = MessageManager.Instance.container.GetComponentInChildren<Text>();
         Assert.Equal(("Not enough energy", Color.red), (m.text, m.color));
@@ -323,6 +330,7 @@ public class Jobs
     public void J15_GameOverRecordsAndOffersNextScene()
     {
         MainCharacter h = Run(() => Data.gamesPlayed = 4);
+        InterstitialAd ad = Ads.interstitial;
         float d = 0;
         for (int i = 0; i < 900 && !Shown(Hud.gameOverPanel); i++) { d = Game.distanceRan; Frames(1); }
         Assert.True(h.transform.position.y < -8); // fell into a pit and reached the remover
@@ -333,16 +341,18 @@ public class Jobs
         Assert.Equal((coins, coins), (Coins, PlayerPrefs.GetInt("SpiderCoins")));
         Assert.Equal((Game.kills.ToString(), d.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " m", coins.ToString(), "New record!"),
             (Hud.killsText.text, Hud.distanceText.text, Hud.coinsText.text, Hud.recordText.text));
-        Assert.Equal((true, 1, true), (Shown(Hud.ratePanel), Ads.interstitial.timesShown, Ads.bannerView.isShowing));
+        Assert.Equal((true, 1, true), (Shown(Hud.ratePanel), ad.timesShown, Ads.bannerView.isShowing));
 
         Tap("restart");
         Assert.Equal(("Game", false), (Scene, Ads.bannerView.isShowing));
-        Over();
+        Assert.Contains("[ads] interstitial shown", Over()); // a fresh one was loaded
         Assert.Equal(("No new record", false, 2), (Hud.recordText.text, Shown(Hud.ratePanel), Data.highD["Runs"].data));
         Tap("menu");
         Assert.Equal("MainMenu", Scene);
         Tap("start", "wait 1.1");
+        Data.highD["Distance"].data = 1; // 0.01 m, beaten by any run
         Over();
+        Assert.Equal("New record!", Hud.recordText.text);
         Tap("shop");
         Assert.Equal("Shop", Scene);
     }
@@ -419,15 +429,16 @@ public class Jobs
     public void J20_RewardedVideoFreeMoneyAndWipe()
     {
         RunnerShopManager s = Shop();
-        Tap("video");
-        Assert.Equal((1000, "1000"), (Coins, s.moneyText.text));
+        Tap("video", "video");
+        Assert.Equal((2000, "2000"), (Coins, s.moneyText.text));
         Tap("free");
-        Assert.Equal((6000, "6000", 6000), (Coins, s.moneyText.text, PlayerPrefs.GetInt("SpiderCoins")));
+        Assert.Equal((7000, "7000", 7000), (Coins, s.moneyText.text, PlayerPrefs.GetInt("SpiderCoins")));
+        Data.levelUpD["Jump"].data = 1;
         Tap("wipe");
-        Assert.False(PlayerPrefs.HasKey("SpiderCoins"));
+        Assert.Equal((0, "0", 0, false), (Coins, s.moneyText.text, Data.levelUpD["Jump"].data, PlayerPrefs.HasKey("SpiderCoins")));
         Tap("menu");
         Ads.ShowVideo(); // the shop is gone, and its reward handler with it
-        Assert.Equal(6000, Coins);
+        Assert.Equal(0, Coins);
         Restart();
         Assert.Equal(0, Coins);
     }

@@ -38,8 +38,8 @@ public static class Play
 
     public static void Frames(int n) => Host.Frames(n);
 
-    /// <summary>Quits the run from the pause panel and waits for the game-over panel.</summary>
-    public static void Over() => Tap("pause", "quit", "wait 1");
+    /// <summary>Quits the run from the pause panel and waits for the game-over panel; returns what was printed.</summary>
+    public static string Over() => Tap("pause", "quit", "wait 1");
 
     /// <summary>The program is closed and started again on the same save file.</summary>
     public static void Restart() { Engine.Reset(); Host.Start(); }
