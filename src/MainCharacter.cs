@@ -64,23 +64,19 @@ public class MainCharacter : Character{
 	}
 
 	public bool MainAttack() {
-		bool acted = UseAbility(mainAttackName);
-		return acted;
+		return UseAbility(mainAttackName);
 	}
 
 	public bool SubAttack() {
-		bool acted = UseAbility(subAttackName);
-		return acted;
+		return UseAbility(subAttackName);
 	}
 
 	public bool SpecialAttack() {
-		bool acted = UseAbility(specialAttackName);
-		return acted;
+		return UseAbility(specialAttackName);
 	}
 
 	public bool Jump() {
-		bool acted = UseAbility(moveSkillName);
-		return acted;
+		return UseAbility(moveSkillName);
 	}
 
 	public override void DelayedDeath() {

@@ -46,7 +46,7 @@ public class RunnerEnemySpawner : MonoBehaviour
         {
             //Get random enemy from the pool
             int i = Random.Range(0, spawningPool.Count);
-            GameObject spawnedEnemy = Instantiate(spawningPool[i], location, Quaternion.identity, enemyTransform);
+            Instantiate(spawningPool[i], location, Quaternion.identity, enemyTransform);
             // Removing the spawned prefab means each pooled copy is used once per refill.
             spawningPool.RemoveAt(i);
         }
@@ -63,7 +63,7 @@ public class RunnerEnemySpawner : MonoBehaviour
 
             //If not - same fuction as above
             int i = Random.Range(0, spawningPool.Count);
-            GameObject spawnedEnemy = Instantiate(spawningPool[i], location, Quaternion.identity, enemyTransform);
+            Instantiate(spawningPool[i], location, Quaternion.identity, enemyTransform);
             spawningPool.RemoveAt(i);
         }
     }

@@ -22,6 +22,6 @@ public class RunnerHeartSpawner : MonoBehaviour
     public void SpawnHeart(float x)
     {
         // y is fixed and only x follows the tracker. The spawned heart is not parented.
-        GameObject item = Instantiate(spawnedItem, new Vector3(x, y), Quaternion.identity);
+        Instantiate(spawnedItem, new Vector3(x, y), Quaternion.identity);
     }
 }
