@@ -34,7 +34,7 @@ public class ExplosiveMeleeAttack : MeleeAttack
 
                     // Unit direction from attack to target; at identical positions it is zero, so
                     // only hitForce pushes.
-                    Vector2 expDir = (Vector2)(collision.gameObject.transform.position - transform.position).normalized;
+                    Vector2 expDir = (collision.gameObject.transform.position - transform.position).normalized;
 
                     // The blast is an impulse scaled by explosionForce, and hitForce is added as a
                     // regular force. The target must have a Rigidbody2D.
@@ -76,7 +76,7 @@ public class ExplosiveMeleeAttack : MeleeAttack
                         }
                     }
 
-                    Vector2 expDir = (Vector2)(collision.gameObject.transform.position - transform.position).normalized;
+                    Vector2 expDir = (collision.gameObject.transform.position - transform.position).normalized;
 
                     collision.gameObject.GetComponent<Rigidbody2D>().AddForce(expDir * explosionForce, ForceMode2D.Impulse);
                     collision.gameObject.GetComponent<Rigidbody2D>().AddForce(hitForce);
