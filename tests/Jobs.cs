@@ -8,13 +8,13 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-/// <summary>One test a job of ../shared/JOBS.md, started from the menu and driven by taps.</summary>
+/// <summary>One test for each job of the game, started from the menu and driven by taps.</summary>
 public class Jobs
 {
     static RunnerMenuManager Menu => Scenes.menu;
 
     [Fact]
-    public void J1_MenuLoadsSaveOnceAndShowsBannerAndOffer()
+    public void MenuLoadsSaveOnceAndShowsBannerAndOffer()
     {
         Fresh();
         Assert.True(Ads.bannerView.isShowing);
@@ -36,7 +36,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J2_StartGameAnimatesSuitThenLoadsGame()
+    public void StartGameAnimatesSuitThenLoadsGame()
     {
         Fresh();
         Data.eqItemsD["Suit"].data = 'B';
@@ -51,7 +51,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J3_OpenShopAnimatesSuitThenLoadsShop()
+    public void OpenShopAnimatesSuitThenLoadsShop()
     {
         Fresh();
         Tap("shop");
@@ -64,7 +64,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J4_MoreGamesOpensStorePageAndEscapeQuits()
+    public void MoreGamesOpensStorePageAndEscapeQuits()
     {
         Fresh();
         Assert.Contains("open URL https://play.google.com/store/apps/developer?id=Sybetix", Tap("more"));
@@ -74,7 +74,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J5_BuyFullGameOnlyWhenPaid()
+    public void BuyFullGameOnlyWhenPaid()
     {
         Fresh();
         Tap("buy");
@@ -91,7 +91,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J6_LeaderboardsReportOnlyWhileSignedIn()
+    public void LeaderboardsReportOnlyWhileSignedIn()
     {
         PlayGamesPlatform play = PlayGamesPlatform.Instance;
         play.SignOut();
@@ -116,7 +116,7 @@ public class Jobs
     static string Sprite(Customizer c, string part) => c.parts.Find(p => p.name == part).sprite.name;
 
     [Fact]
-    public void J7_RunSetupAppliesSuitAndUpgrades()
+    public void RunSetupAppliesSuitAndUpgrades()
     {
         MainCharacter h = Run(() =>
         {
@@ -140,7 +140,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J8_HeroRunsGroundComesAndCameraFollows()
+    public void HeroRunsGroundComesAndCameraFollows()
     {
         MainCharacter h = Run();
         Game.heartSpawn = 2;
@@ -169,7 +169,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J9_HeroActionsAndTheirButtons()
+    public void HeroActionsAndTheirButtons()
     {
         MainCharacter h = Run();
         Assert.Contains("jump: used", Tap("jump"));
@@ -208,7 +208,7 @@ public class Jobs
         Game.hero.transform.position + new Vector3(dx, 0), Quaternion.identity).GetComponent<Enemy>();
 
     [Fact]
-    public void J10_CombatHitsKillsDropsAndRage()
+    public void CombatHitsKillsDropsAndRage()
     {
         MainCharacter h = Run();
         Enemy slime = Spawn(0, 1.6f);
@@ -237,7 +237,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J11_EnemiesChaseAttackAndFloat()
+    public void EnemiesChaseAttackAndFloat()
     {
         MainCharacter h = Run();
         Enemy s = Spawn(0, 5f);
@@ -264,7 +264,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J12_PickupsGiveCoinsAndHealUpToMax()
+    public void PickupsGiveCoinsAndHealUpToMax()
     {
         MainCharacter h = Run();
         GameObject Drop(GameObject g) => Object.Instantiate(g, h.transform.position, Quaternion.identity);
@@ -283,7 +283,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J13_HudBarsMessagesHintAndForcedTransform()
+    public void HudBarsMessagesHintAndForcedTransform()
     {
         MainCharacter h = Run();
         (h.hp, h.energy) = (2, 2.5f);
@@ -309,7 +309,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J14_PauseResumeAndQuitFromPause()
+    public void PauseResumeAndQuitFromPause()
     {
         MainCharacter h = Run();
         Tap("pause");
@@ -327,7 +327,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J15_GameOverRecordsAndOffersNextScene()
+    public void GameOverRecordsAndOffersNextScene()
     {
         MainCharacter h = Run(() => Data.gamesPlayed = 4);
         InterstitialAd ad = Ads.interstitial;
@@ -362,7 +362,7 @@ public class Jobs
     static string Texts(ShopItem i) => i.statusText.text + "|" + i.levelText.text + "|" + i.priceText.text;
 
     [Fact]
-    public void J16_ShopShowsSuitsLevelsCoinsAndPreview()
+    public void ShopShowsSuitsLevelsCoinsAndPreview()
     {
         RunnerShopManager s = Shop(() =>
         {
@@ -380,7 +380,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J17_ItemDetailsShowPriceOrEquip()
+    public void ItemDetailsShowPriceOrEquip()
     {
         RunnerShopManager s = Shop(() => Data.eqSetD["Suits"].data = "SB".ToCharArray());
         Tap("item 3");
@@ -395,7 +395,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J18_BuyAndEquipSuitsAndBuyUpgrades()
+    public void BuyAndEquipSuitsAndBuyUpgrades()
     {
         RunnerShopManager s = Shop(() => Data.curD["SpiderCoins"].data = 6000);
         Tap("item 1", "act");
@@ -412,7 +412,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J19_PreviewAndEquipSuitByCode()
+    public void PreviewAndEquipSuitByCode()
     {
         RunnerShopManager s = Shop();
         Tap("preview B");
@@ -426,7 +426,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J20_RewardedVideoFreeMoneyAndWipe()
+    public void RewardedVideoFreeMoneyAndWipe()
     {
         RunnerShopManager s = Shop();
         Tap("video", "video");
@@ -444,7 +444,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J21_LeaveShopToMenuOrRun()
+    public void LeaveShopToMenuOrRun()
     {
         Shop();
         Tap("menu");
@@ -456,7 +456,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J22_ProgressSurvivesRestart()
+    public void ProgressSurvivesRestart()
     {
         Shop(() => Data.curD["SpiderCoins"].data = 300);
         Tap("free", "item 1", "act", "upgrade Range", "menu", "start", "wait 1.1");
