@@ -98,14 +98,11 @@ namespace UnityEngine
         public float speed = 1;
         /// <summary>Every trigger set, in order, so the host can tell which animation played.</summary>
         [NonSerialized] public List<string> triggers = new List<string>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
+        // Nothing reads the animation parameters back, so they are not kept.
+        public void SetFloat(string name, float value) { }
+        public void SetBool(string name, bool value) { }
     }
 
     public class AudioClip : Object { }
